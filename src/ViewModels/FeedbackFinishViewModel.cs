@@ -3,6 +3,7 @@ using OmenFeedback.Events;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Mvvm;
+using Prism.Regions;
 using System;
 using Res = OmenFeedback.Properties.Resources;
 
@@ -12,7 +13,7 @@ namespace OmenFeedback.ViewModels
     /// Result screen shown after a send finishes. Setting IsSuccessView fills in the header colour,
     /// title, message and icon together, so the view only needs to bind to those outputs.
     /// </summary>
-    public class FeedbackFinishViewModel : BindableBase
+    public class FeedbackFinishViewModel : BindableBase, INavigationAware
     {
         public static readonly string KEY_IS_SUCCESS = "IsSuccess";
         /// <summary>
@@ -78,6 +79,18 @@ namespace OmenFeedback.ViewModels
         {
             _eventAggregator.GetEvent<NavEvent>().Publish("navToClose");
         }
+
+        public void OnNavigatedTo(NavigationContext navigationContext)
+        {
+            IsSuccessView = navigationContext.Parameters.GetValue<bool>(KEY_IS_SUCCESS);
+        }
+
+        public bool IsNavigationTarget(NavigationContext navigationContext)
+        {
+            return true;
+        }
+
+        public void OnNavigatedFrom(NavigationContext navigationContext) { }
 
         private void OnSuccessChanged()
         {
