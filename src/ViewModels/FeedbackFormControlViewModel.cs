@@ -122,9 +122,9 @@ namespace OmenFeedback.ViewModels
             set
             {
                 SetProperty(ref _selectedFeedbackType, value);
-                // Any assignment counts as a selection, including selectItem. OnNavigatedFrom
-                // resets the flag.
-                feedbackSelected = true;
+                // Only a real type counts as a selection, not the selectItem placeholder.
+                // OnNavigatedFrom resets the flag.
+                feedbackSelected = !value.Equals(FeedbackType.selectItem);
                 UpdateSendButtonStatus();
                 // Once a real type is picked, the selectItem placeholder is dropped from the list
                 // so it cannot be chosen again.
