@@ -1,6 +1,7 @@
 // Stand-in for Prism, which the NuGet registry here does not serve: only the members this project calls.
 using System;
 using System.Collections.Generic;
+using System.Windows;
 
 namespace Prism.Ioc
 {
@@ -67,9 +68,9 @@ namespace Prism.Ioc
         /// Creates the view registered under the name and sets a new view model of its registered type as its
         /// DataContext.
         /// </summary>
-        internal static System.Windows.FrameworkElement ResolveView(this IContainerProvider containerProvider, string name)
+        internal static FrameworkElement ResolveView(this IContainerProvider containerProvider, string name)
         {
-            System.Windows.FrameworkElement view = (System.Windows.FrameworkElement)containerProvider.Resolve(typeof(object), name);
+            FrameworkElement view = (FrameworkElement)containerProvider.Resolve(typeof(object), name);
             view.DataContext = containerProvider.Resolve(ViewModelTypes[view.GetType()], null);
             return view;
         }
