@@ -5,31 +5,6 @@ using System.Windows.Input;
 namespace Prism.Commands
 {
     /// <summary>
-    /// A command that runs an action and can always execute.
-    /// </summary>
-    public class DelegateCommand : ICommand
-    {
-        private readonly Action _execute;
-
-        public DelegateCommand(Action execute)
-        {
-            _execute = execute;
-        }
-
-        public event EventHandler CanExecuteChanged { add { } remove { } }
-
-        public bool CanExecute(object parameter)
-        {
-            return true;
-        }
-
-        public void Execute(object parameter)
-        {
-            _execute();
-        }
-    }
-
-    /// <summary>
     /// A command that runs an action with its parameter and can always execute.
     /// </summary>
     public class DelegateCommand<T> : ICommand
@@ -51,6 +26,16 @@ namespace Prism.Commands
         public void Execute(object parameter)
         {
             _execute((T)parameter);
+        }
+    }
+
+    /// <summary>
+    /// A command that runs an action and can always execute.
+    /// </summary>
+    public class DelegateCommand : DelegateCommand<object>
+    {
+        public DelegateCommand(Action execute) : base(_ => execute())
+        {
         }
     }
 }
