@@ -515,19 +515,20 @@ namespace OmenFeedback.ViewModels
         /// Shortens names longer than 17 characters while keeping the extension, and registers the
         /// result in the mapping. For example, "quarterly_report_final.png" (26 characters, dot at
         /// index 22) has an extension length of 4, so it becomes the first 13 characters,
-        /// "quarterly_rep", plus DoubleDot and ".png".
+        /// "quarterly_rep", plus DoubleDot and ".png". A short name already in the mapping, such as
+        /// the same name from another folder, takes the same path, so "photo.png" becomes "photo...png".
         /// </summary>
         public string ClipFileName(FormFileInfo fileName)
         {
             string name = fileName.Name;
-            if (name.Length <= UPLOAD_FILENAME_LENTH_LIMIT)
+            if (name.Length <= UPLOAD_FILENAME_LENTH_LIMIT && !_clippedFileNameMapping.ContainsKey(name))
             {
                 _clippedFileNameMapping.Add(name, fileName);
                 return name;
             }
             int pointIndex = name.LastIndexOf(FeedbackConstants.Dot);
             int fileExtenstionLen = name.Length - pointIndex;
-            string clippedName = name.Substring(0, UPLOAD_FILENAME_LENTH_LIMIT - fileExtenstionLen) + FeedbackConstants.DoubleDot + name.Substring(pointIndex);
+            string clippedName = name.Substring(0, Math.Min(pointIndex, UPLOAD_FILENAME_LENTH_LIMIT - fileExtenstionLen)) + FeedbackConstants.DoubleDot + name.Substring(pointIndex);
             int loopCounter = 0;
             // On a collision, the code steps back over the '.' characters before the extension
             // dot. The character found there is replaced: a digit becomes that digit plus 1,
