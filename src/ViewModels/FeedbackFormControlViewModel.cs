@@ -43,7 +43,7 @@ namespace OmenFeedback.ViewModels
         private ObservableCollection<FeedbackType> _feedbackTypes;
         private ObservableCollection<string> _attachedFiles;
         private bool _attachLogsChecked;
-        private bool _sendMailButtonEnabled;
+        private bool _sendButtonEnabled;
         private bool _doAttachedFilesPassValidation = true;
 
         private const long NUM_OF_BYTES_IN_A_MEGABYTE = 1048576;
@@ -184,8 +184,8 @@ namespace OmenFeedback.ViewModels
         }
         public bool SendButtonEnabled
         {
-            get { return _sendMailButtonEnabled; }
-            set { SetProperty(ref _sendMailButtonEnabled, value); }
+            get { return _sendButtonEnabled; }
+            set { SetProperty(ref _sendButtonEnabled, value); }
         }
 
         public Visibility ProcessPageVisibility
