@@ -283,7 +283,7 @@ namespace OmenFeedback.ViewModels
 
         private ICollection<string> GetFullFileNames(ObservableCollection<string> attachedFiles)
         {
-            ICollection<string> fullFileNames = new System.Collections.ObjectModel.Collection<string>();
+            ICollection<string> fullFileNames = new Collection<string>();
             foreach (string fileName in attachedFiles)
             {
                 fullFileNames.Add(_clippedFileNameMapping[fileName].FullPath);
